@@ -74,7 +74,7 @@ namespace StartFamily
 			{
 				return;
 			}
-			string lpFileName = DataInfoManager.m_strDataDirectory + "\\Config.INI";
+			string lpFileName = DataInfoManager.m_strDataDirectory + "\\PCConfig.INI";
 			StringBuilder stringBuilder = new StringBuilder(500);
 			DataInfoManager.WritePrivateProfileString("BackupTime", strDesc, BackupTime, lpFileName);
 		}
