@@ -133,9 +133,9 @@ namespace StartFamily
 				var sKey = currentUser.OpenSubKey(keyName);
 				if (sKey != null)
 				{
-					// A missing InstallLocation value makes GetValue return null, and ToString
-					// then throws. The catch turns that into an empty path.
-					hKey = sKey.GetValue(InstallLoc).ToString();
+					// A missing InstallLocation value makes GetValue return null, which gives an
+					// empty path, and the key is still closed.
+					hKey = sKey.GetValue(InstallLoc)?.ToString();
 
 					if (!string.IsNullOrEmpty(hKey))
 					{
