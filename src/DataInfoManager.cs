@@ -39,14 +39,14 @@ namespace StartFamily
 				return null;
 			}
 			string result;
-			string text = DataInfoManager.m_strDataDirectory + "\\PCConfig.INI";
+			string path = DataInfoManager.m_strDataDirectory + "\\PCConfig.INI";
 			StringBuilder stringBuilder;
 			// On first use this creates the file with a full-day window (start 0, end 24), so
 			// later reads find both keys.
-			if (!File.Exists(text))
+			if (!File.Exists(path))
             {
 				string txdir = "[BackupTime]";
-				FileStream fileStream = new FileStream(text, FileMode.Create, FileAccess.Write);
+				FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
 				StreamWriter streamWriter = new StreamWriter(fileStream);
 				streamWriter.WriteLine(txdir);
 				txdir = "AutoBackupStart=0";
@@ -59,7 +59,7 @@ namespace StartFamily
 			stringBuilder = new StringBuilder(500);
 			// Values longer than 499 characters are cut off, because the buffer also holds the
 			// terminator.
-			DataInfoManager.GetPrivateProfileString("BackupTime", strDesc, "", stringBuilder, 500, text);
+			DataInfoManager.GetPrivateProfileString("BackupTime", strDesc, "", stringBuilder, 500, path);
 			result = stringBuilder.ToString();
 			return result;
 		}
@@ -121,7 +121,7 @@ namespace StartFamily
 		/// <returns></returns>
 		public static string Getpath()
 		{
-			string hKey = "";
+			string location = "";
 			// This is read from the machine-wide uninstall entry, so a per-user install is not
 			// found.
 			string keyName = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\Hi Backup";
@@ -129,17 +129,17 @@ namespace StartFamily
 			string path = "";
 			try
 			{
-				var currentUser = Registry.LocalMachine;
-				var sKey = currentUser.OpenSubKey(keyName);
+				var localMachine = Registry.LocalMachine;
+				var sKey = localMachine.OpenSubKey(keyName);
 				if (sKey != null)
 				{
 					// A missing InstallLocation value makes GetValue return null, which gives an
 					// empty path, and the key is still closed.
-					hKey = sKey.GetValue(InstallLoc)?.ToString();
+					location = sKey.GetValue(InstallLoc)?.ToString();
 
-					if (!string.IsNullOrEmpty(hKey))
+					if (!string.IsNullOrEmpty(location))
 					{
-						path = hKey;
+						path = location;
 					}
 					sKey.Close();
 				}
