@@ -38,30 +38,24 @@ namespace StartFamily
 			{
 				return null;
 			}
-			string result;
 			string path = DataInfoManager.m_strDataDirectory + "\\PCConfig.INI";
-			StringBuilder stringBuilder;
 			// On first use this creates the file with a full-day window (start 0, end 24), so
 			// later reads find both keys.
 			if (!File.Exists(path))
             {
-				string txdir = "[BackupTime]";
 				FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
 				StreamWriter streamWriter = new StreamWriter(fileStream);
-				streamWriter.WriteLine(txdir);
-				txdir = "AutoBackupStart=0";
-				streamWriter.WriteLine(txdir);
-				txdir = "AutoBackupEnd=24";
-				streamWriter.WriteLine(txdir);
+				streamWriter.WriteLine("[BackupTime]");
+				streamWriter.WriteLine("AutoBackupStart=0");
+				streamWriter.WriteLine("AutoBackupEnd=24");
 				streamWriter.Close();
 				fileStream.Close();
             }
-			stringBuilder = new StringBuilder(500);
+			StringBuilder stringBuilder = new StringBuilder(500);
 			// Values longer than 499 characters are cut off, because the buffer also holds the
 			// terminator.
 			DataInfoManager.GetPrivateProfileString("BackupTime", strDesc, "", stringBuilder, 500, path);
-			result = stringBuilder.ToString();
-			return result;
+			return stringBuilder.ToString();
 		}
 
 		/// <summary>
