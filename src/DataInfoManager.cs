@@ -69,7 +69,6 @@ namespace StartFamily
 				return;
 			}
 			string lpFileName = DataInfoManager.m_strDataDirectory + "\\PCConfig.INI";
-			StringBuilder stringBuilder = new StringBuilder(500);
 			DataInfoManager.WritePrivateProfileString("BackupTime", strDesc, BackupTime, lpFileName);
 		}
 
@@ -138,9 +137,8 @@ namespace StartFamily
 					sKey.Close();
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string msg = ex.ToString();
 			}
 			// Empty string means not found. Callers test for that.
 			return path;
